@@ -1,0 +1,69 @@
+using System;
+using Agilent.BELDEREX.Scripting.ServiceInterface;
+
+namespace Agilent.BELDEREX.Scripting
+{
+	/// <summary>
+	/// Implements the 'abs' function used in the expressions parsed in this library.
+	/// </summary>
+	internal class AbsImplementation : IFunctionImplementation
+	{
+		public AbsImplementation() {
+		}
+
+		#region IFunctionImplementation implementation
+		/// <summary>
+		/// Accepts exactly one argument, scalar or vector; anything else, including a null array,
+		/// fails the signature check.
+		/// </summary>
+		public void TestEvaluation(Type[] types)
+		{
+			if (types != null && types.Length == 1) {
+				if (types[0] == typeof(NumericType) || types[0] == typeof(VectorDataType)) {
+					return;
+				}
+			}
+			throw new FunctionSignatureMismatchException();
+		}
+
+		/// <summary>
+		/// Dispatches by reflection to the argument type's own parameterless Abs method; any
+		/// failure, including an exception thrown inside Abs, surfaces as a signature mismatch.
+		/// </summary>
+		public ScriptDataType DoTypedEvaluation(ScriptDataType[] args)
+		{
+			try {
+				if (args.Length == 1) {
+					// Invoke corresponding 'Abs' function of the argument's type.
+					System.Reflection.MethodInfo mi =
+						args[0].GetType().GetMethod("Abs");
+					if (mi != null) {
+
+						return (ScriptDataType) mi.Invoke(args[0], null);
+					}
+					
+				}
+			} catch (Exception) {
+			}
+			throw new FunctionSignatureMismatchException();
+		}
+
+		/// <summary>
+		/// The result has the same type as the argument.
+		/// </summary>
+		public Type GetTypedEvaluationType(Type[] types)
+		{
+			TestEvaluation(types);
+			return types[0];
+		}
+
+		public Type[] GetPossibleTypedEvaluationTypes()
+		{
+			Type[] types = new Type[] { typeof(NumericType), typeof(VectorDataType) };
+			return types;
+		}
+		
+		#endregion IFunctionImplementation implementation
+	}
+
+}
