@@ -23,7 +23,7 @@ namespace Agilent.BELDEREX.Scripting
 		}
 
 		/// <summary>
-		/// Scalars are returned converted without calling Min2.
+		/// The argument is widened to a vector before MinAndIndex is called.
 		/// </summary>
 		public ScriptDataType DoTypedEvaluation(ScriptDataType[] args)
 		{
@@ -32,18 +32,11 @@ namespace Agilent.BELDEREX.Scripting
 				
 				if (args.Length == 1) {
 					
-					// For a non-vector argument the converted value is returned directly.
-					if (!(args[0] is VectorDataType) ) {
-						arg0 = argToVectorData(args[0]);
-						return arg0;
-					}
-					else {
-						arg0 = argToVectorData(args[0]);
-					}
+					arg0 = argToVectorData(args[0]);
 					
-					// Invoke corresponding 'Min2' function of VectorDataType.
+					// Invoke corresponding 'MinAndIndex' function of VectorDataType.
 					System.Reflection.MethodInfo mi =
-						arg0.GetType().GetMethod("Min2", new Type[] { });
+						arg0.GetType().GetMethod("MinAndIndex", new Type[] { });
 					if (mi != null) {
 						return (ScriptDataType) mi.Invoke(arg0, null);
 					}
@@ -54,21 +47,29 @@ namespace Agilent.BELDEREX.Scripting
 		}
 
 		/// <summary>
-		/// The result is always a scalar.
+		/// The result is always a vector.
 		/// </summary>
 		public Type GetTypedEvaluationType(Type[] types)
 		{
 			TestEvaluation(types);
-			return typeof(NumericType);
+			return typeof(VectorDataType);
 		}
 
 		public Type[] GetPossibleTypedEvaluationTypes()
 		{
-			Type[] types = new Type[] { typeof(NumericType), typeof(VectorDataType) };
+			Type[] types = new Type[] { typeof(VectorDataType) };
 			return types;
 		}
 		
 		#endregion IFunctionImplementation implementation
+		
+		/// <summary>
+		/// A number becomes a one-element vector; a vector passes through.
+		/// </summary>
+		private static ScriptDataType argToVectorData(ScriptDataType arg)
+		{
+			return (arg is NumericType) ? ((NumericType) arg).ToVectorData() : arg;
+		}
 		
 		/// <summary>
 		/// An ordinal-culture CompareTo picks the smaller string; for equal strings the first is

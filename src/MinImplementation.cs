@@ -13,14 +13,12 @@ namespace Agilent.BELDEREX.Scripting
 
 		#region IFunctionImplementation implementation
 		/// <summary>
-		/// Two arguments are required here, but evaluation only proceeds for one, so a two-argument
-		/// call always ends in a signature mismatch.
+		/// One argument is required, a number or a vector.
 		/// </summary>
 		public void TestEvaluation(Type[] types)
 		{
-			if (types != null && types.Length == 2) {
-				if ((types[0] == typeof(NumericType) || types[0] == typeof(VectorDataType)) &&
-					(types[1] == typeof(NumericType) || types[1] == typeof(VectorDataType))) {
+			if (types != null && types.Length == 1) {
+				if (types[0] == typeof(NumericType) || types[0] == typeof(VectorDataType)) {
 					return;
 				}
 			}
@@ -34,13 +32,7 @@ namespace Agilent.BELDEREX.Scripting
 				
 				if (args.Length == 1) {
 					
-					if (!(args[0] is VectorDataType) ) {
-						arg0 = argToVectorData(args[0]);
-						return arg0;
-					}
-					else {
-						arg0 = argToVectorData(args[0]);
-					}
+					arg0 = argToVectorData(args[0]);
 					
 					// Invoke corresponding 'Min' function of VectorDataType.
 					System.Reflection.MethodInfo mi =
@@ -57,16 +49,24 @@ namespace Agilent.BELDEREX.Scripting
 		public Type GetTypedEvaluationType(Type[] types)
 		{
 			TestEvaluation(types);
-			return typeof(NumericType);
+			return typeof(VectorDataType);
 		}
 
 		public Type[] GetPossibleTypedEvaluationTypes()
 		{
-			Type[] types = new Type[] { typeof(NumericType), typeof(VectorDataType) };
+			Type[] types = new Type[] { typeof(VectorDataType) };
 			return types;
 		}
 		
 		#endregion IFunctionImplementation implementation
+		
+		/// <summary>
+		/// A number becomes a one-element vector; a vector passes through.
+		/// </summary>
+		private static ScriptDataType argToVectorData(ScriptDataType arg)
+		{
+			return (arg is NumericType) ? ((NumericType) arg).ToVectorData() : arg;
+		}
 		
 		/// <summary>
 		/// Uses culture-sensitive CompareTo; for equal strings the first is returned.

@@ -103,7 +103,7 @@ namespace Agilent.BELDEREX.Scripting
             }
             set
             {
-                vectorData[index2][index1] = value;
+                vectorData[index2][index1] = (QualifiedDoubleBase)value;
             }
         }
         public int Dimension

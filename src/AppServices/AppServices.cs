@@ -1,0 +1,4 @@
+// The application services namespace, named by a using directive; this library uses no type of it.
+namespace Agilent.BELDEREX.DataModels.AppServices
+{
+}

@@ -1,0 +1,13 @@
+namespace Agilent.BELDEREX.DataModels
+{
+    /// <summary>
+    /// Flag of an invalid value.
+    /// </summary>
+    public class InvalidValidityQualifier : ValidityQualifier
+    {
+        public InvalidValidityQualifier()
+            : base(false)
+        {
+        }
+    }
+}

@@ -1,0 +1,13 @@
+namespace Agilent.BELDEREX.DataModels
+{
+    /// <summary>
+    /// Flag of a valid value.
+    /// </summary>
+    public class ValidValidityQualifier : ValidityQualifier
+    {
+        public ValidValidityQualifier()
+            : base(true)
+        {
+        }
+    }
+}
