@@ -53,10 +53,16 @@ namespace Agilent.BELDEREX.Scripting
 			ArrayList tokens = new ArrayList();
 			string[] tokenStrings = ParserSemantics.SplitToTokenStrings(stringExpression);
 			int position = 0;
+			int searchFrom = 0;
 			foreach (string tokenString in tokenStrings) {
-				// Each search starts where the previous token began, so repeated token text maps
-				// to successive occurrences.
-				position = stringExpression.IndexOf(tokenString, position);
+				// Each search starts after the previous token, so repeated token text maps to
+				// successive occurrences. A token whose text is not in the source (a doubled quote
+				// made one) keeps the position where it was.
+				int found = stringExpression.IndexOf(tokenString, searchFrom);
+				if (found >= 0) {
+					position = found;
+					searchFrom = found + tokenString.Length;
+				}
 				if (ParserSemantics.IsOpenBracket(tokenString) || ParserSemantics.IsCloseBracket(tokenString)) {
 					tokens.Add(new BracketToken(tokenString, position));
 				} else if (ParserSemantics.IsOperatorString(tokenString)) {

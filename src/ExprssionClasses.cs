@@ -92,7 +92,7 @@ namespace Agilent.BELDEREX.Scripting
         /// Get the string expression.
         /// </summary>
         /// <returns></returns>
-        public abstract string ToString();
+        public abstract override string ToString();
 
         #endregion
 

@@ -87,8 +87,7 @@ namespace Agilent.BELDEREX.Scripting
 		#endregion Expression implementation
 
 		/// <summary>
-		/// With zero arguments the closing bracket is never appended; for example, f with no args
-		/// gives "f(".
+		/// The call as written, so that it parses again; f with no args gives "f()".
 		/// </summary>
 		public override string ToString()
 		{
@@ -101,7 +100,7 @@ namespace Agilent.BELDEREX.Scripting
 					str += ")";
 				}
 			}
-			return str;
+			return (args.Length == 0) ? str + ")" : str;
 		}
 		
 		/// <summary>

@@ -35,13 +35,13 @@ namespace Agilent.BELDEREX.Scripting
 			get { return (IIdentifiableScriptObject) pool[index]; }
 		}
 		
+		[XmlIgnore]
 		public virtual IdentifiableScriptObjectPool Parent {
 			get { return parent; }
 			set { parent = value; }
 		}
 
         #region IIdentifiableScriptObjectPool implementation
-        [XmlIgnore]
         IIdentifiableScriptObjectPool IIdentifiableScriptObjectPool.Parent
         {
             get { return Parent; }

@@ -501,9 +501,9 @@ namespace Agilent.BELDEREX.Scripting
 		public static bool IsStringLiteralString(string expString)
 		{
 			// The string must have at least one character, because an empty string makes the index
-			// access throw. A single quote character also counts as a literal, since its first and
-			// last characters are the same quote.
-			if((expString[0] == stringLiteralIndicator) &&
+			// access throw. A literal needs its two quotes, so a single quote character is not one.
+			if((expString.Length >= 2) &&
+				(expString[0] == stringLiteralIndicator) &&
 				(expString[expString.Length-1] == stringLiteralIndicator))
 			{
 				return true;
@@ -600,7 +600,7 @@ namespace Agilent.BELDEREX.Scripting
 			}
 			else{
 				// get function string 
-				string funcString = expString.Substring(0, beginIndex+1);
+				string funcString = expString.Substring(0, beginIndex-1);
 				// get argument list string  
 				string argsString = expString.Substring(beginIndex, expString.Length-beginIndex-1);				
 
@@ -796,16 +796,17 @@ namespace Agilent.BELDEREX.Scripting
 
 				public void Input(char input)
 				{
-					// Two quotes in a row inside a string stand for one quote in the text. After a
-					// quote, any other character means the string has ended, so that character is
-					// then handled as ordinary input.
+					// Two quotes in a row inside a string stand for one quote in the text, so the
+					// second quote of a pair is taken here. After a quote, any other character means
+					// the string has ended, so that character is then handled as ordinary input.
 					if(stringEscaped)
 					{
-						if(input != stringLiteralIndicator)
-						{
-							inString = false;
-						}
 						stringEscaped = false;
+						if(input == stringLiteralIndicator)
+						{
+							return;
+						}
+						inString = false;
 					}
 
 					if(inString)

@@ -21,6 +21,13 @@ namespace Agilent.BELDEREX.Scripting
         #endregion
         #region initializer
         /// <summary>
+        /// An empty table of Dimension 1; XmlSerializer builds a vector variable with it.
+        /// </summary>
+        public VectorDataType()
+            : this(new QualifiedDoubleVectorCollection(1))
+        {
+        }
+        /// <summary>
         /// Builds one vector, so Count is 1 and Dimension is the array length, with both Shrunk
         /// flags false. An empty array gives Dimension 0.
         /// </summary>
@@ -839,7 +846,7 @@ namespace Agilent.BELDEREX.Scripting
             QualifiedDoubleCollection aq = new QualifiedDoubleCollection();
             for (x = 0; x < vectorData.Count; x++)
             {
-                if (index.Value >= 0 && index.Value < vectorData.Dimension)
+                if (index.Value >= 0 && index.Value <= vectorData.Dimension - 1)
                 {
                     NumericType indexObj = operand;
                     NumericType floorIndex = operand.Floor();
@@ -1710,7 +1717,7 @@ namespace Agilent.BELDEREX.Scripting
                 aq.Clear();
             }
             VectorDataType returnValue = new VectorDataType(av);
-            returnValue.dimensionShrunk = true;
+            returnValue.dimensionShrunk = false;
             returnValue.countShrunk = countShrunk;
             return returnValue;
         }
@@ -1948,7 +1955,7 @@ namespace Agilent.BELDEREX.Scripting
                 rowData.Clear();
             }
             VectorDataType returnValue = new VectorDataType(returnData);
-            returnValue.dimensionShrunk = true;
+            returnValue.dimensionShrunk = false;
             returnValue.countShrunk = countShrunk;
             return returnValue;
         }
@@ -2050,7 +2057,7 @@ namespace Agilent.BELDEREX.Scripting
                 rowData.Clear();
             }
             VectorDataType returnValue = new VectorDataType(returnData);
-            returnValue.dimensionShrunk = true;
+            returnValue.dimensionShrunk = false;
             returnValue.countShrunk = countShrunk;
             return returnValue;
         }
@@ -2072,9 +2079,8 @@ namespace Agilent.BELDEREX.Scripting
             int j;
             for (j = 0; j < vectorData.Dimension; j++)
             {
-                // Only values are copied, so the source qualifiers are not carried into the
-                // result.
-                aq.Add(new DataModels.FullScaleQualifiedDouble(vectorData[index][j].Value));
+                // The elements are copied with their qualifiers.
+                aq.Add((IQualifiedDouble)vectorData[index][j].Clone());
             }
 
             av.Add(aq);
@@ -2241,8 +2247,8 @@ namespace Agilent.BELDEREX.Scripting
         #region private
         /// <summary>
         /// Broadcasts a Dimension-1 vector along the element axis by repeating element 0 of each
-        /// row, e.g. row [5] with dimension 3 becomes [5, 5, 5]. Only the value is carried into the
-        /// new elements, not the source qualifier. If the flag is not set, this returns a clone
+        /// row, e.g. row [5] with dimension 3 becomes [5, 5, 5]. The new elements keep the value and
+        /// the validity of element 0. If the flag is not set, this returns a clone
         /// unchanged, so callers can call it without checking first.
         /// </summary>
         private VectorDataType expandDimension(int dimension)
@@ -2259,7 +2265,7 @@ namespace Agilent.BELDEREX.Scripting
                 {
                     for (y = 0; y < dimension; y++)
                     {
-                        aq.Add(new FullScaleQualifiedDouble(vectorData[x][0].Value));
+                        aq.Add(FullScaleQualifiedDouble.Create(vectorData[x][0].Value, vectorData[x][0].Validity.Valid));
                     }
 
                     av.Add(aq);

@@ -31,7 +31,7 @@ namespace Calc
                 Print(expression.DoTypedEvaluation());
                 return 0;
             }
-            catch (Exception ex) when (ex is NlsException || ex is FormatException)
+            catch (Exception ex) when (ex is NlsException || ex is FormatException || ex is ArgumentException)
             {
                 Console.Error.WriteLine(ex.GetType().Name + ": " + ex.Message);
                 return 1;
