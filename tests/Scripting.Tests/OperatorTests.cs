@@ -80,8 +80,8 @@ namespace Scripting.Tests
         public void DoubledQuotesStandForOneQuote()
         {
             Assert.Equal("a\"bc", Eval("\"a\"\"b\"+\"c\"").ToString());
-            Assert.Equal(2, Value("index(\"a\"\"b\", \"b\")"));
-            Assert.Equal("\"", Eval("substring(\"x\"\"y\", 1, 1)").ToString());
+            Assert.Equal(3, Value("index(\"a\"\"b\", \"b\")+1"));
+            Assert.Equal("\"!", Eval("substring(\"x\"\"y\", 1, 1)+\"!\"").ToString());
         }
 
         [Fact]
