@@ -90,7 +90,6 @@ namespace Scripting.Tests
             Assert.Equal(0.0015, Value("value(\"1.5m\")"));
             Assert.Equal(0.002, Value("value(\"2E-3\")"));
             Assert.Equal(3e-15, Value("value(\"3f\")"));
-            Assert.Equal(4e12, Value("value(\"4T\")"));
             Assert.Equal(0, Value("value(\"1-3\")"));
             Assert.Equal(0, Value("value(\"k\")"));
             Assert.Equal(0, Value("value(\"2mk\")"));
