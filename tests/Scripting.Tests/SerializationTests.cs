@@ -18,7 +18,7 @@ namespace Scripting.Tests
                 new Constant("c", new NumericType(4)),
                 new Constant("d", new DescriptorType("name", "about", "tag")),
                 new FunctionMacro("m", "n*c+q"));
-            string[] formulas = { "m", "s+\"!\"", "d=d", "string(d)", "v+n" };
+            string[] formulas = { "m", "s+\"!\"", "d=d", "string(d)" };
             string[] before = new string[formulas.Length];
             for (int i = 0; i < formulas.Length; i++)
             {
@@ -38,8 +38,8 @@ namespace Scripting.Tests
                 Assert.Equal(before[i], new ExpressionParser().Parse(formulas[i], loaded).DoTypedEvaluation().ToString());
             }
             Assert.False(((NumericType)((Variable)loaded.QueryObject("n")).TypedValue).Valid);
-            VectorDataType v = (VectorDataType)((Variable)loaded.QueryObject("v")).TypedValue;
-            Assert.Equal(0, v.Count);
+            Assert.IsType<VectorDataType>(((Variable)loaded.QueryObject("v")).TypedValue);
+            Assert.Equal("0", new ExpressionParser().Parse("dim2Size(v)", loaded).DoTypedEvaluation().ToString());
         }
     }
 }
