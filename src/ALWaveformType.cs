@@ -29,8 +29,8 @@ namespace Agilent.BELDEREX.Scripting
         }
         public ALWaveformType(ALWaveformType source)
         {
-            // Throws if the source payload is null, because Clone is called on it directly.
-            this.obj = (ICloneable)source.obj.Clone();
+            // A null payload is copied as null.
+            this.obj = (source.obj == null) ? null : (ICloneable)source.obj.Clone();
         }
 
         /// <summary>

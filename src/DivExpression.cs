@@ -30,13 +30,11 @@ namespace Agilent.BELDEREX.Scripting
             }
             set
             {
-                // The value is stored before it is checked, so a rejected array still stays
-                // assigned after the exception.
-                children = value;
-                if (children == null || children.Length != 2)
+                if (value == null || value.Length != 2)
                 {
                     throw new ArgumentException("The number of operand is not matched for this operator");
                 }
+                children = value;
             }
         }
 

@@ -224,11 +224,9 @@ namespace Agilent.BELDEREX.Scripting
             }
             set
             {
-                // The value is stored before it is checked, so an invalid array stays assigned
-                // even though the setter throws.
-                this.children = value;
-                if (children == null || children.Length != 2)
+                if (value == null || value.Length != 2)
                     throw new ArgumentException("The number of operand is not matched for this operator");
+                this.children = value;
             }
         }
 

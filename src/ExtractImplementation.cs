@@ -54,6 +54,11 @@ namespace Agilent.BELDEREX.Scripting
 					}
 					
 				}
+			} catch (System.Reflection.TargetInvocationException e) {
+				// An index outside 1..Count reaches the caller as the ArgumentOutOfRangeException itself.
+				if (e.InnerException is ArgumentOutOfRangeException) {
+					throw new FunctionArgumentOutOfRangeException(e.InnerException as ArgumentOutOfRangeException);
+				}
 			} catch (Exception) {
 			}
 			throw new FunctionSignatureMismatchException();

@@ -25,10 +25,10 @@ namespace Agilent.BELDEREX.Scripting
 				return children;
 			}
 			set {
-				children = value;
-				if(children == null || children.Length != 2) {
+				if(value == null || value.Length != 2) {
 					throw new System.ArgumentException("The number of operand is not matched for this operator");
 				}
+				children = value;
 			}
 		}
 
@@ -63,6 +63,9 @@ namespace Agilent.BELDEREX.Scripting
 				// CompareTo greater than zero maps to 1 and anything else to 0; for example, 3 > 3
 				// gives 0.
 				return new NumericType(arg1Comparable.CompareTo(arg2Comparable) > 0 ? 1 : 0);
+			} else if((arg1.GetType() == arg2.GetType()) && (arg1 is IAlternativeComparable) && !(arg1 is VectorDataType)) {
+				// Other scalars that the validity check accepts compare through IAlternativeComparable.
+				return new NumericType(((IAlternativeComparable)arg1).CompareTo(arg2) > 0 ? 1 : 0);
 			} else if(((arg1 is VectorDataType) && ((arg2 is VectorDataType) || (arg2 is NumericType))) || ((arg2 is VectorDataType) && ((arg1 is VectorDataType) || (arg1 is NumericType)))) {
 
 				// A single number is widened to a vector before the element-wise comparison.
@@ -126,8 +129,7 @@ namespace Agilent.BELDEREX.Scripting
 				Type j = children[1].GetTypedEvaluationType();
 
 				if(i == j) {
-					// Same types must be comparable through IComparable or IAlternativeComparable;
-					// this is looser than the runtime IComparable test.
+					// Same types must be comparable through IComparable or IAlternativeComparable.
 					if((i.GetInterface("IComparable") != null) || (i.GetInterface("IAlternativeComparable") != null))
 						return;
 				} else if(((i == typeof(VectorDataType)) && (j == typeof(NumericType))) || ((i == typeof(NumericType)) && (j == typeof(VectorDataType)))) {

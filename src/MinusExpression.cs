@@ -27,10 +27,10 @@ namespace Agilent.BELDEREX.Scripting
 				return children;
 			}
 			set {
-				children = value;
-				if(children == null || (children.Length != 1 && children.Length != 2)) {
+				if(value == null || (value.Length != 1 && value.Length != 2)) {
 					throw new System.ArgumentException("The number of operand is not matched for this operator");
 				}
+				children = value;
 			}
 		}
 

@@ -36,14 +36,11 @@ namespace Agilent.BELDEREX.Scripting
             }
             set
             {
-                // The value is stored before it is validated, so a rejected array stays assigned
-                // when the ArgumentException is thrown.
-                children = value;
-
-                if (children == null || (children.Length != 1 && children.Length != 2))
+                if (value == null || (value.Length != 1 && value.Length != 2))
                 {
                     throw new ArgumentException("The number of operand is not matched for this operator");
                 }
+                children = value;
             }
         }
         public override ScriptDataType DoTypedEvaluation()

@@ -33,12 +33,11 @@ namespace Agilent.BELDEREX.Scripting
             }
             set
             {
-                children = value;
-
-                if (children == null || children.Length != 2)
+                if (value == null || value.Length != 2)
                 {
                     throw new ArgumentException("The number of operand is not matched for this operator");
                 }
+                children = value;
             }
         }
         public override ScriptDataType DoTypedEvaluation()

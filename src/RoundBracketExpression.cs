@@ -32,12 +32,11 @@ namespace Agilent.BELDEREX.Scripting
             }
             set
             {
-                children = value;
-
-                if (children.Length != 1)
+                if (value.Length != 1)
                 {
                     throw new ArgumentException("The number of operand is not matched for this operator");
                 }
+                children = value;
             }
         }
         public override ScriptDataType DoTypedEvaluation()

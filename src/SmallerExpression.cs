@@ -33,12 +33,11 @@ namespace Agilent.BELDEREX.Scripting
             }
             set
             {
-                children = value;
-
-                if (children == null || children.Length != 2)
+                if (value == null || value.Length != 2)
                 {
                     throw new ArgumentException("The number of operand is not matched for this operator");
                 }
+                children = value;
             }
         }
         public override ScriptDataType DoTypedEvaluation()
@@ -74,6 +73,11 @@ namespace Agilent.BELDEREX.Scripting
                 // True is encoded as 1.0 and false as 0.0.
                 return new NumericType(leftNumeric.CompareTo(rightNumeric) < 0 ? 1.0d : 0.0d);
             }
+            else if (leftValue.GetType() == rightValue.GetType() && leftValue is IAlternativeComparable && !(leftValue is VectorDataType))
+            {
+                // Other scalars that the validity check accepts compare through IAlternativeComparable.
+                return new NumericType(((IAlternativeComparable)leftValue).CompareTo(rightValue) < 0 ? 1.0d : 0.0d);
+            }
             else if ((leftValue is VectorDataType && (rightValue is VectorDataType || rightValue is NumericType)) ||
                      (rightValue is VectorDataType && (leftValue is VectorDataType || leftValue is NumericType)))
             {
@@ -91,7 +95,7 @@ namespace Agilent.BELDEREX.Scripting
                 return (ScriptDataType)vResult.Not();
             }
 
-            // Operands that are the same type but not IComparable, or a non-vector pair of
+            // Operands that are the same type but not comparable, or a non-vector pair of
             // different types, end here at run time.
             throw new InvalidOperationException("unable to use under current object condition");
         }
@@ -143,8 +147,7 @@ namespace Agilent.BELDEREX.Scripting
 
                 if (leftType == rightType)
                 {
-                    // IAlternativeComparable types pass this check, but DoTypedEvaluation accepts
-                    // only IComparable ones, so such operands fail only when evaluated.
+                    // IAlternativeComparable types pass this check as IComparable ones do.
                     if (leftType.GetInterface("IComparable") != null ||
                         leftType.GetInterface("IAlternativeComparable") != null)
                     {

@@ -32,15 +32,12 @@ namespace Agilent.BELDEREX.Scripting
             }
             set
             {
-                // The new value is stored before it is validated, so after an exception the object
-                // still holds the rejected children.
-                children = value;
-
-                if ((children == null)||
-                    (children.Length != 2))
+                if ((value == null)||
+                    (value.Length != 2))
                 {
                     throw new System.ArgumentException("The number of operand is not matched for this operator");
                 }
+                children = value;
             }
         }
 
@@ -144,15 +141,12 @@ namespace Agilent.BELDEREX.Scripting
             }
             set
             {
-                // The new value is stored before it is validated, so a failed assignment still
-                // leaves the bad array in place.
-                children = value;
-
-                if ((children == null)||
-                    (children.Length != 1))
+                if ((value == null)||
+                    (value.Length != 1))
                 {
                     throw new System.ArgumentException("The number of operand is not matched for this operator");
                 }
+                children = value;
             }
         }
 
@@ -995,15 +989,12 @@ namespace Agilent.BELDEREX.Scripting
             }
             set
             {
-                // The new value is stored before it is validated, so a failed assignment still
-                // leaves the bad array in place.
-                children = value;
-
-                if ((children == null)||
-                    (children.Length != 2))
+                if ((value == null)||
+                    (value.Length != 2))
                 {
                     throw new System.ArgumentException("The number of operand is not matched for this operator");
                 }
+                children = value;
             }
         }
 

@@ -43,13 +43,11 @@ namespace Agilent.BELDEREX.Scripting
 
             set
             {
-                // The value is stored before the check, so a rejected array still replaces the old
-                // children when the exception is thrown.
-                this.children = value;
-                if (this.children == null || this.children.Length != 2)
+                if (value == null || value.Length != 2)
                 {
                     throw new System.ArgumentException("The number of operand is not matched for this operator");
                 }
+                this.children = value;
             }
         }
 

@@ -22,6 +22,8 @@ namespace Scripting.Tests
             Assert.Equal(0, Value("p=r", p, r));
             Assert.Equal(1, Value("p=NOT (NOT p)", p));
             Assert.Equal(1, Value("p<>r", p, r));
+            Assert.Equal(0, Value("p<r", p, r));
+            Assert.Equal(1, Value("p>r", p, r));
             Assert.Throws<OperandTypeMismatchException>(() => Parse("p+r", p, r));
         }
 
@@ -56,6 +58,12 @@ namespace Scripting.Tests
             Assert.Equal(0, Value("s1=s2", s1, s2));
             copy.Add(new Descriptor());
             Assert.Equal(0, Value("s1=s2", s1, s2));
+        }
+
+        [Fact]
+        public void AWaveformVariableWithoutPayloadIsCopied()
+        {
+            Assert.Null(Eval("w", new Variable("w", new ALWaveformType())).Obj);
         }
 
         [Fact]

@@ -120,7 +120,7 @@ namespace Scripting.Tests
             Assert.Equal("4 6", Row("extract(t, 1) + extract(t, 2)", t).Replace("?", ""));
             Assert.Equal("3 4", Row(Eval("vectorAt(t, 2)", t)));
             Assert.Equal(2, Value("dim2Size(t)", t));
-            Assert.Throws<FunctionExecutionException>(() => Eval("extract(t, 3)", t));
+            Assert.Throws<ArgumentOutOfRangeException>(() => Eval("extract(t, 3)", t));
         }
 
         [Fact]
