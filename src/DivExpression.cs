@@ -64,13 +64,11 @@ namespace Agilent.BELDEREX.Scripting
             if (act0 is NumericType && act1 is VectorDataType)
             {
                 NumericType tmp = (NumericType)act0;
-                VectorDataType tmp1Vec = (VectorDataType)act1;
                 act0 = tmp.ToVectorData();
             }
             else if (act0 is VectorDataType && act1 is NumericType)
             {
                 NumericType tmp = (NumericType)act1;
-                VectorDataType tmp0Vec = (VectorDataType)act0;
                act1 = tmp.ToVectorData();
             }
 

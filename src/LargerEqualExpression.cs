@@ -48,7 +48,7 @@ namespace Agilent.BELDEREX.Scripting
 
 				// evaluate
 				return (ScriptDataType)lessObj.Not();
-			} catch(OperandTypeMismatchException e) {
+			} catch(OperandTypeMismatchException) {
 				// The type error is rethrown under this operator's symbol, so messages name >=
 				// rather than the inner operator.
 				throw new OperandTypeMismatchException(ParserSemantics.LargerEqualOperator);
@@ -63,7 +63,7 @@ namespace Agilent.BELDEREX.Scripting
 				// The result type is whatever SmallerExpression would produce for the same
 				// operands.
 				return x.GetTypedEvaluationType();
-			} catch(OperandTypeMismatchException e) {
+			} catch(OperandTypeMismatchException) {
 				throw new OperandTypeMismatchException(ParserSemantics.LargerEqualOperator);
 			}
 		}
@@ -82,7 +82,7 @@ namespace Agilent.BELDEREX.Scripting
 			try {
 				SmallerExpression x = new SmallerExpression(Children);
 				x.CheckEvaluationValidity();
-			} catch(OperandTypeMismatchException e) {
+			} catch(OperandTypeMismatchException) {
 				throw new OperandTypeMismatchException(ParserSemantics.LargerEqualOperator);
 			}
 		}

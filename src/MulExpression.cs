@@ -50,11 +50,9 @@ namespace Agilent.BELDEREX.Scripting
 			// order is kept.
 			if((arg1 is NumericType) && (arg2 is VectorDataType)) {
 				NumericType tmpNum = (NumericType)arg1;
-				VectorDataType tmpVec = (VectorDataType)arg2;
 				arg1 = tmpNum.ToVectorData();
 			} else if((arg1 is VectorDataType) && (arg2 is NumericType)) {
 				NumericType tmpNum = (NumericType)arg2;
-				VectorDataType tmpVec = (VectorDataType)arg1;
 				arg2 = tmpNum.ToVectorData();
 			}
 

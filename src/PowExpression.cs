@@ -59,13 +59,11 @@ namespace Agilent.BELDEREX.Scripting
             if (leftValue is NumericType && rightValue is VectorDataType)
             {
                 NumericType value = (NumericType)leftValue;
-                VectorDataType arrayValue = (VectorDataType)rightValue;                
                 leftValue = value.ToVectorData();
             }
             else if (leftValue is VectorDataType && rightValue is NumericType)
             {
                 NumericType value = (NumericType)rightValue;
-                VectorDataType arrayValue = (VectorDataType)leftValue;
                 rightValue = value.ToVectorData();
             }
 

@@ -1025,9 +1025,6 @@ namespace Agilent.BELDEREX.Scripting
                 NumericType tmpLeft;
                 tmpLeft = (NumericType)operandLeft;
 
-                VectorDataType tmpRight;
-                tmpRight = (VectorDataType)operandRight;
-
                 operandLeft = tmpLeft.ToVectorData();
             }
             else if ((operandLeft is VectorDataType)&&
@@ -1035,9 +1032,6 @@ namespace Agilent.BELDEREX.Scripting
             {
                 NumericType tmpRight;
                 tmpRight = (NumericType)operandRight;
-
-                VectorDataType tmpLeft;
-                tmpLeft = (VectorDataType)operandLeft;
 
                 operandRight = tmpRight.ToVectorData();
             }

@@ -77,14 +77,12 @@ namespace Agilent.BELDEREX.Scripting
             if (op1 is NumericType && op2 is VectorDataType)
             {
                 NumericType n1 = (NumericType)op1;
-                VectorDataType v2 = (VectorDataType)op2;
 
                 op1 = n1.ToVectorData();
             }
             else if (op1 is VectorDataType && op2 is NumericType)
             {
                 NumericType n2 = (NumericType)op2;
-                VectorDataType v1 = (VectorDataType)op1;
 
                 op2 = n2.ToVectorData();
             }
