@@ -59,7 +59,7 @@ namespace Agilent.BELDEREX.Scripting
             try
             {
                 LargerExpression largerExpression = new LargerExpression(this.Children);
-                return (Type)largerExpression.GetTypedEvaluationType();
+                return largerExpression.GetTypedEvaluationType();
             }
             catch (OperandTypeMismatchException)
             {

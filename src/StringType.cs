@@ -59,7 +59,7 @@ namespace Agilent.BELDEREX.Scripting
             // IndexOf gives -1 when the token is absent, and that is returned as -1.0. An empty
             // token gives 0.
             int pos = this.stringData.IndexOf(token.stringData);
-            return new NumericType((double)pos);
+            return new NumericType(pos);
         }
         public StringType Substring(NumericType index, NumericType length)
         {

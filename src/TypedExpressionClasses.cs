@@ -488,7 +488,7 @@ namespace Agilent.BELDEREX.Scripting
             {
                 // The result is 1 or 0, and the input's validity is carried over. For example, Not
                 // of 2.5 gives 0, and Not of 0 gives 1.
-                obj = new Agilent.BELDEREX.DataModels.FullScaleQualifiedDouble((LogicalValue ? (double)(0) : (double)(1)),
+                obj = new Agilent.BELDEREX.DataModels.FullScaleQualifiedDouble((LogicalValue ? 0 : 1),
                                                                             new Agilent.BELDEREX.DataModels.ValidityQualifier(Valid));
             }
             else
@@ -520,7 +520,7 @@ namespace Agilent.BELDEREX.Scripting
                     (double.IsNaN(crtOperand.qualifiedDoubleData.Value) == false))
                 {
                     // The result is 1 or 0, and it is valid only when both inputs are valid.
-                    obj = new Agilent.BELDEREX.DataModels.FullScaleQualifiedDouble(((this.LogicalValue)&&(crtOperand.LogicalValue) ? (double)(1) : (double)(0)),
+                    obj = new Agilent.BELDEREX.DataModels.FullScaleQualifiedDouble(((this.LogicalValue)&&(crtOperand.LogicalValue) ? 1 : 0),
                                                                                 new Agilent.BELDEREX.DataModels.ValidityQualifier(this.Valid && crtOperand.Valid));
                 }
                 else
@@ -551,7 +551,7 @@ namespace Agilent.BELDEREX.Scripting
                 if ((double.IsNaN(qualifiedDoubleData.Value) == false)&&
                     (double.IsNaN(crtOperand.qualifiedDoubleData.Value) == false))
                 {
-                    obj = new Agilent.BELDEREX.DataModels.FullScaleQualifiedDouble(((this.LogicalValue)||(crtOperand.LogicalValue) ? (double)(1) : (double)(0)),
+                    obj = new Agilent.BELDEREX.DataModels.FullScaleQualifiedDouble(((this.LogicalValue)||(crtOperand.LogicalValue) ? 1 : 0),
                                                                                 new Agilent.BELDEREX.DataModels.ValidityQualifier(this.Valid && crtOperand.Valid));
                 }
                 else
@@ -581,7 +581,7 @@ namespace Agilent.BELDEREX.Scripting
                 if ((double.IsNaN(qualifiedDoubleData.Value) == false)&&
                     (double.IsNaN(crtOperand.qualifiedDoubleData.Value) == false))
                 {
-                    obj = new Agilent.BELDEREX.DataModels.FullScaleQualifiedDouble(((this.LogicalValue)^(crtOperand.LogicalValue) ? (double)(1) : (double)(0)),
+                    obj = new Agilent.BELDEREX.DataModels.FullScaleQualifiedDouble(((this.LogicalValue)^(crtOperand.LogicalValue) ? 1 : 0),
                                                                                 new Agilent.BELDEREX.DataModels.ValidityQualifier(this.Valid && crtOperand.Valid));
                 }
                 else

@@ -1180,7 +1180,7 @@ namespace Agilent.BELDEREX.Scripting
                 // zero and using the null accumulator.
                 if (validCount > 0)
                 {
-                    accumulate = accumulate.Div(new FullScaleQualifiedDouble((double)validCount));
+                    accumulate = accumulate.Div(new FullScaleQualifiedDouble(validCount));
                 }
                 else
                 {
@@ -1813,7 +1813,7 @@ namespace Agilent.BELDEREX.Scripting
                 {
                     accum = null;
                     dataCount = 0;
-                    if (!double.IsNaN((double)r) && r >= 0)
+                    if (!double.IsNaN(r) && r >= 0)
                     {
                         for (i = y - r; i <= y + r; i++)
                         {
