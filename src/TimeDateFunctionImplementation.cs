@@ -10,7 +10,7 @@ namespace Agilent.BELDEREX.Scripting
     class TimeDateFunctionImplementation : IFunctionImplementation
     {
         // 1 tick = 10^-7 s
-        private const double unit = 1.0 / 10000000.0d;
+        private const double unit = 1.0 / TimeSpan.TicksPerSecond;
 
         // interface -------------
         public void TestEvaluation(Type[] types)
